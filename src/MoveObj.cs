@@ -21,14 +21,12 @@ public class MoveObj : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// Past moveDist the object stops, and the else branch runs every frame until respawn.
+		// Past moveDist the object stops, and one Respawn starts on the frame that stops it.
 		float dist = Vector3.Distance(startPos, this.transform.position);
 		if (dist <= moveDist && move) {
 			Move (moveDir);
-		} else {
+		} else if (move) {
 			move = false;
-			// A new coroutine starts each frame while move is false, so several Respawn calls can
-			// overlap for the same wait.
 			StartCoroutine(Respawn(spawnTimer));
 		}
 	}
@@ -46,8 +44,6 @@ public class MoveObj : MonoBehaviour {
 				this.transform.position = new Vector3(startPos.x, startPos.y + randVal, startPos.z);
 			}
 		}
-		// move is reset even by later overlapping coroutines, after the position was already
-		// reset.
 		move = true;
 	}
 
