@@ -40,6 +40,7 @@ namespace UnityEngine {
 	}
 
 	public class GameObject {
+		const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		static readonly List<GameObject> scene = new();
 		public string name;
 		public Transform transform;
@@ -67,7 +68,7 @@ namespace UnityEngine {
 		// Reaches private methods too, and hands the value on converted to the parameter's type.
 		public void SendMessage(string methodName, object value) {
 			var receivers = components.OfType<MonoBehaviour>()
-				.Select(b => (b, method: b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)))
+				.Select(b => (b, method: b.GetType().GetMethod(methodName, AnyInstance)))
 				.Where(r => r.method != null).ToList();
 			if (receivers.Count == 0)
 				Debug.Log("SendMessage " + methodName + " has no receiver!");
@@ -84,7 +85,7 @@ namespace UnityEngine {
 			for (int i = 0; i < count; i++) {
 				Time.frame++;
 				var live = scene.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
-				foreach (var b in live.Where(b => !b.started).ToList()) {
+				foreach (var b in live.Where(b => !b.started)) {
 					b.started = true;
 					Call(b, "Start");
 				}
@@ -95,7 +96,7 @@ namespace UnityEngine {
 		}
 
 		static void Call(MonoBehaviour b, string name) =>
-			b.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)?.Invoke(b, null);
+			b.GetType().GetMethod(name, AnyInstance, Type.EmptyTypes)?.Invoke(b, null);
 	}
 
 	// Positions are world values; a parent does not move its children.
