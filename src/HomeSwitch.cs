@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class HomeSwitch : MonoBehaviour {
 
@@ -59,8 +60,9 @@ public class HomeSwitch : MonoBehaviour {
 
 
 	public void SetCamOffset(string offset) {
-		// On a parse failure TryParse writes 0, so a bad string sends the camera to the left edge.
-		float.TryParse(offset, out this.camOffsetFactor);
+		// Offsets come dot-formatted whatever the device's locale. On a parse failure TryParse writes
+		// 0, so a bad string sends the camera to the left edge.
+		float.TryParse(offset, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.camOffsetFactor);
 	}
 
 	public void SetSimulateCamOffset(string swipe) {

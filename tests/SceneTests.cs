@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -57,6 +58,20 @@ public class SceneTests {
 		camera.gameObject.SendMessage("SetCamOffset", offset);
 		camera.gameObject.SendMessage("SetSimulateCamOffset", swipe);
 		Assert.Equal(x, Settle(camera), 3);
+	}
+
+	[Fact]
+	public void SwipeStepsOneNotchUnderACommaLocale() {
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			var camera = Camera();
+			camera.gameObject.SendMessage("SetCamOffset", "0.5");
+			camera.gameObject.SendMessage("SetSimulateCamOffset", "LEFT");
+			Assert.Equal(2f, Settle(camera), 3);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
